@@ -74,7 +74,7 @@ namespace ESTARTWidget
 					break;
 
 				// 失敗したらダイアログだした後に終了
-				System.Windows.MessageBox.Show(NetworkErrorDialogBody, NetworkErrorDialogTitle, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+				MessageBox.Show(NetworkErrorDialogBody, NetworkErrorDialogTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				Close();
 				return;
 			}

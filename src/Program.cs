@@ -74,7 +74,10 @@ namespace ESTARTWidget
 				}
 			}
 
-			Application.Run(new ESTARTWidgetForm());
+			// 設定が取得できずコンストラクタで閉じられた場合はそのまま終了
+			var form = new ESTARTWidgetForm();
+			if (!form.IsDisposed)
+				Application.Run(form);
 		}
 
 		public static bool ShowPrevProcess()
