@@ -73,7 +73,8 @@ namespace ESTARTWidget
 				if (settings != null)
 					break;
 
-				// 失敗したらダイアログだした後に終了
+				// 失敗したらダイアログだした後に終了(ダイアログ中にプッシュ通知を取りに行かない)
+				pushTimer.Stop();
 				MessageBox.Show(NetworkErrorDialogBody, NetworkErrorDialogTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				Close();
 				return;

@@ -62,8 +62,8 @@ namespace ESTARTWidget.Tests
 			target.GetType().GetMethod(method, Any).Invoke(target, new[] { arg });
 		}
 
-		// title のダイアログが出たら answer のボタンを押す
-		static Task<bool> Answer(string title, DialogResult answer)
+		// title のダイアログが出たら、wait ミリ秒おいて answer のボタンを押す
+		static Task<bool> Answer(string title, DialogResult answer, int wait = 0)
 		{
 			return Task.Run(() =>
 			{
@@ -74,6 +74,7 @@ namespace ESTARTWidget.Tests
 						var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.IsHandleCreated);
 						if (box != null)
 						{
+							Thread.Sleep(wait);
 							box.Invoke(new Action(() => box.Controls.OfType<Button>().First(b => b.Text == answer.ToString()).PerformClick()));
 							return true;
 						}
@@ -102,7 +103,8 @@ namespace ESTARTWidget.Tests
 		public void UnreachableSettingsShowDialogThenEnd()
 		{
 			UseProxy(9);
-			var answered = Answer("E STARTウィジェット 通信エラー", DialogResult.OK);
+			// プッシュの最初の間隔(1 分)より長く出しておいても落ちない
+			var answered = Answer("E STARTウィジェット 通信エラー", DialogResult.OK, 61 * 1000);
 			typeof(ESTARTWidgetForm).Assembly.GetType("ESTARTWidget.Program").GetMethod("Main", Any).Invoke(null, null);
 			Assert.True(answered.Result);
 		}
