@@ -18,22 +18,16 @@ namespace Portal
 			Thread.Sleep(Timeout.Infinite);
 		}
 
-		public static HttpListener Start(int port, string root)
+		public static void Start(int port, string root)
 		{
 			var listener = new HttpListener();
 			listener.Prefixes.Add("http://*:" + port + "/");
 			listener.Start();
 			new Thread(() =>
 			{
-				while (listener.IsListening)
-				{
-					HttpListenerContext context;
-					try { context = listener.GetContext(); }
-					catch (Exception) { return; }
-					Answer(context, root);
-				}
+				while (true)
+					Answer(listener.GetContext(), root);
 			}) { IsBackground = true }.Start();
-			return listener;
 		}
 
 		private static void Answer(HttpListenerContext context, string root)
