@@ -91,11 +91,12 @@ namespace ESTARTWidget.Tests
 			using (var form = NewForm())
 			{
 				Assert.Equal("http://start.widget-portal.example/widget/menu.html?_ewidget_menu=true", Field<Settings>(form, "settings").NavigationPainURL);
-				var sidebarWidth = 330 + new VScrollBar().Width;
+				var scrollBarWidth = new VScrollBar().Width;
+				var sidebarWidth = 330 + scrollBarWidth;
 				Assert.Equal(sidebarWidth, Field<WebBrowser>(form, "navigationBrowser").Width);
 				var main = Field<WebBrowser>(form, "mainBrowser");
 				Assert.Equal(sidebarWidth, main.Left);
-				Assert.Equal(form.Width - sidebarWidth - new VScrollBar().Width, main.Width);
+				Assert.Equal(form.Width - sidebarWidth - scrollBarWidth, main.Width);
 			}
 		}
 
@@ -122,7 +123,9 @@ namespace ESTARTWidget.Tests
 			using (NewForm(NewerPortalPort))
 			{
 				Assert.True(answered.Result);
-				for (var i = answer == DialogResult.OK ? 0 : 145; i < 150 && !(File.Exists(record) && !File.Exists(installer)); i++)
+				// OK ならインストーラが走って消されるまで(30 秒まで)、Cancel なら 1 秒待つ
+				var until = DateTime.Now.AddSeconds(answer == DialogResult.OK ? 30 : 1);
+				while (DateTime.Now < until && !(File.Exists(record) && !File.Exists(installer)))
 					Thread.Sleep(200);
 			}
 			Assert.Equal(answer == DialogResult.OK ? "/NORESTART /SILENT" : null, File.Exists(record) ? File.ReadAllText(record).Trim() : null);

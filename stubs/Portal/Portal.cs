@@ -1,5 +1,5 @@
 // ポータルサーバー(settings.json、プッシュ API、メニューページ、インストーラ)の代役。
-// 127.0.0.1 で HTTP プロキシとして受け、root/ホスト名/パス のファイルを返す。無いものは 404。
+// HTTP プロキシとして受け(http_proxy=http://127.0.0.1:ポート)、root/ホスト名/パス のファイルを返す。無いものは 404。
 // 使い方: Portal.exe [ポート(既定 8080)] [root(既定 www)]
 using System;
 using System.IO;
