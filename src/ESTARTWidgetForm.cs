@@ -26,6 +26,7 @@ namespace ESTARTWidget
 
 		private const string UpdateDialogTitle = "E STARTウィジェット アップデート検知";
 		private const string UpdateDialogBody = "新しいバージョンがあります。インストールしますか？";
+		private const string UpdateErrorDialogBody = "アップデートに失敗しました。";
 
 		private const string NetworkErrorDialogTitle = "E STARTウィジェット 通信エラー";
 		private const string NetworkErrorDialogBody = "設定が取得できませんでした。アプリケーションを終了します。";
@@ -47,9 +48,9 @@ namespace ESTARTWidget
 		public String addGetParam(String url, String key, String value)
 		{
 			url += url.IndexOf("?") == -1 ? "?" : "&";
-			url += key + "=" + value;
+			url += key + "=" + HttpUtility.UrlEncode(value);
 
-			return HttpUtility.UrlEncode(url);
+			return url;
 		}
 
 		public ESTARTWidgetForm()
@@ -115,7 +116,7 @@ namespace ESTARTWidget
 						Process.Start(saveToFilePath, "/NORESTART /SILENT").WaitForExit();
 						File.Delete(saveToFilePath);
 					}
-				});
+				}).ContinueWith(task => MessageBox.Show(UpdateErrorDialogBody, UpdateDialogTitle, MessageBoxButtons.OK, MessageBoxIcon.Error), TaskContinuationOptions.OnlyOnFaulted);
 			}
 		}
 
@@ -237,7 +238,7 @@ namespace ESTARTWidget
 					pushApi = (PushApi)serializer.ReadObject(stream);
 				}
 			}
-			catch (Exception) { }
+			catch (Exception) { pushApi = null; }
 
 			if (pushApi == null)
 			{

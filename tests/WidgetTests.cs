@@ -231,12 +231,12 @@ namespace ESTARTWidget.Tests
 		}
 
 		[Fact]
-		public void AddGetParamAppendsWithQuestionMarkOrAmpersandAndEncodes()
+		public void AddGetParamAppendsWithQuestionMarkOrAmpersandAndEncodesValue()
 		{
 			using (var form = NewForm())
 			{
-				Assert.Equal("http%3a%2f%2fa.example%2fp%3fk%3dv", form.addGetParam("http://a.example/p", "k", "v"));
-				Assert.Equal("http%3a%2f%2fa.example%2fp%3fx%3d1%26k%3dv", form.addGetParam("http://a.example/p?x=1", "k", "v"));
+				Assert.Equal("http://a.example/p?k=v", form.addGetParam("http://a.example/p", "k", "v"));
+				Assert.Equal("http://a.example/p?x=1&k=a+b%26c", form.addGetParam("http://a.example/p?x=1", "k", "a b&c"));
 			}
 		}
 	}
