@@ -88,13 +88,13 @@ namespace ESTARTWidget
 			this.終了XToolStripMenuItem.Name = "終了XToolStripMenuItem";
 			this.終了XToolStripMenuItem.Size = new System.Drawing.Size(113, 22);
 			this.終了XToolStripMenuItem.Text = "終了(&X)";
-			this.終了XToolStripMenuItem.Click += new System.EventHandler(this.tooltip_ExitClicked);
+			this.終了XToolStripMenuItem.Click += new System.EventHandler(this.終了XToolStripMenuItem_Click);
 			// 
 			// pushTimer
 			// 
 			this.pushTimer.Enabled = true;
 			this.pushTimer.Interval = 60 * 1000;
-			this.pushTimer.Tick += new System.EventHandler(this.timer1_Tick);
+			this.pushTimer.Tick += new System.EventHandler(this.pushTimer_Tick);
 			// 
 			// ActivateRequestCheckTimer
 			// 

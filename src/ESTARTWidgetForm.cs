@@ -201,7 +201,7 @@ namespace ESTARTWidget
 			mainBrowser.Navigate(e.Url.OriginalString);
 		}
 
-		private void timer1_Tick(object sender, EventArgs e)
+		private void pushTimer_Tick(object sender, EventArgs e)
 		{
 			ShowNewNotif();
 			pushTimer.Interval = NotifyInterval;
@@ -265,7 +265,7 @@ namespace ESTARTWidget
 		{
 		}
 
-		private void tooltip_ExitClicked(object sender, EventArgs e)
+		private void 終了XToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			Application.Exit();
 		}
