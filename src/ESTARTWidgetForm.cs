@@ -60,10 +60,10 @@ namespace ESTARTWidget
 			// settings.jsonを取得
 			while (true)
 			{
-				var request = (HttpWebRequest)WebRequest.Create(Consts.SETTINGS_URL);
+				var request = WebRequest.Create(Consts.SETTINGS_URL);
 				try
 				{
-					using (var stream = ((HttpWebResponse)request.GetResponse()).GetResponseStream())
+					using (var stream = request.GetResponse().GetResponseStream())
 					{
 						var serializer = new DataContractJsonSerializer(typeof(Settings));
 						settings = (Settings)serializer.ReadObject(stream);
@@ -176,9 +176,7 @@ namespace ESTARTWidget
 			e.Cancel = true;
 
 			// ウィジェットの幅が最小値だった場合、外部ブラウザで開く
-			var width = Size.Width;
-			var size = MinimumSize;
-			if (width <= size.Width)
+			if (Size.Width <= MinimumSize.Width)
 			{
 				Process.Start(navigationUrl);
 				return;
@@ -227,12 +225,12 @@ namespace ESTARTWidget
 			{
 				url = Consts.PUSH_API_URL;
 			}
-			var request = (HttpWebRequest)WebRequest.Create(url);
+			var request = WebRequest.Create(url);
 
 			// 通知取得
 			try
 			{
-				using (var stream = ((HttpWebResponse)request.GetResponse()).GetResponseStream())
+				using (var stream = request.GetResponse().GetResponseStream())
 				{
 					var serializer = new DataContractJsonSerializer(typeof(PushApi));
 					pushApi = (PushApi)serializer.ReadObject(stream);

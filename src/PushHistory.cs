@@ -11,8 +11,7 @@ namespace ESTARTWidget
 
 			if (!File.Exists(filePath))
 			{
-				StreamWriter x = new StreamWriter(filePath);
-				x.Close();
+				new StreamWriter(filePath).Close();
 			}
 		}
 	}
