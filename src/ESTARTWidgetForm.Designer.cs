@@ -93,7 +93,7 @@ namespace ESTARTWidget
 			// pushTimer
 			// 
 			this.pushTimer.Enabled = true;
-			this.pushTimer.Interval = 60 * 1000;
+			this.pushTimer.Interval = this.FirstNotifyInterval;
 			this.pushTimer.Tick += new System.EventHandler(this.pushTimer_Tick);
 			// 
 			// ActivateRequestCheckTimer
